@@ -45,26 +45,29 @@ public class GameServer
     {
         while (listener.IsListening)
         {
-            HttpListenerContext context;
             try
             {
-                context = listener.GetContext();
+                Handle(listener.GetContext());
             }
-            catch (HttpListenerException)
+            catch (Exception e) when (e is HttpListenerException || e is ObjectDisposedException || e is InvalidOperationException)
             {
-                return;
+                // Stopped, or the client went away.
             }
-            string body = new StreamReader(context.Request.InputStream).ReadToEnd();
-            string path = context.Request.Url.AbsolutePath;
-            string line = context.Request.HttpMethod + " " + path + " " + context.Request.Url.Query.TrimStart('?') + body;
-            Console.WriteLine("[server] " + line);
-            lock (Received)
-                Received.Add(line);
-            byte[] answer = Encoding.UTF8.GetBytes(Answer(path.Substring(path.LastIndexOf('/') + 1), body));
-            context.Response.ContentType = "application/json; charset=utf-8";
-            context.Response.OutputStream.Write(answer, 0, answer.Length);
-            context.Response.Close();
         }
+    }
+
+    void Handle(HttpListenerContext context)
+    {
+        string body = new StreamReader(context.Request.InputStream).ReadToEnd();
+        string path = context.Request.Url.AbsolutePath;
+        string line = context.Request.HttpMethod + " " + path + " " + context.Request.Url.Query.TrimStart('?') + body;
+        Console.WriteLine("[server] " + line);
+        lock (Received)
+            Received.Add(line);
+        byte[] answer = Encoding.UTF8.GetBytes(Answer(path.Substring(path.LastIndexOf('/') + 1), body));
+        context.Response.ContentType = "application/json; charset=utf-8";
+        context.Response.OutputStream.Write(answer, 0, answer.Length);
+        context.Response.Close();
     }
 
     string Answer(string name, string body)
