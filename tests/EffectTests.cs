@@ -15,8 +15,9 @@ public class EffectTests : Scene
         Assert.Equal("音符体力", Text("popupCanvas/LotteryVc/boxList1/descText"));
         Assert.Equal("大量红包", Text("popupCanvas/LotteryVc/boxList3/descText"));
         Popup<LotteryVc>().LotteryBegin();
-        Until(() => !Shown("popupCanvas/LotteryVc/CloseBtn"));
-        Until(() => Popup<PublicCycleToast>() != null);
+        Assert.False(Shown("popupCanvas/LotteryVc/CloseBtn"));
+        Until(() => Popup<LotteryVc>().chooseBoxList.Count == 3);
+        Run(4.6f);
         Assert.Equal("恭喜获得0.50元\n提现机会", Text("popupCanvas/PublicCycleToast/desc"));
         Run(0.1f);
         Assert.Null(Popup<LotteryVc>());

@@ -87,14 +87,16 @@ public abstract class Scene : IDisposable
         }
     }
 
+    // Runs frames in real time until done, as the player does while the server answers.
     protected void Until(Func<bool> done)
     {
         var clock = Stopwatch.StartNew();
-        while (!done())
+        for (double last = 0; !done(); Thread.Sleep(5))
         {
-            Assert.True(clock.Elapsed.TotalSeconds < 10, "timed out");
-            Engine.Step(0.02f);
-            Thread.Sleep(2);
+            double now = clock.Elapsed.TotalSeconds;
+            Assert.True(now < 10, "timed out");
+            Engine.Step((float)(now - last));
+            last = now;
         }
     }
 

@@ -101,7 +101,7 @@ public class ScreenTests : Scene
     {
         StartHome();
         Home.RepeatCashAction();
-        Until(() => Text("popupCanvas/RepeatCash/cashTitle") != null);
+        Until(() => Text("popupCanvas/RepeatCash/cashTitle") != null && Text("popupCanvas/RepeatCash/timeTitle") != null);
         Assert.Equal("1.25元", Text("popupCanvas/RepeatCash/balanceMoney"));
         Assert.Equal("财神提现", Text("popupCanvas/RepeatCash/cashTitle"));
         Assert.Equal("可以提现0.30元，<color=#D3425A>10:00</color>后消失", Text("popupCanvas/RepeatCash/timeTitle"));
