@@ -20,6 +20,7 @@ public class MusicPower : MonoBehaviour
    
     public void ShowType(int type)
     {
+        this.type = type;
         if (type == 1)
             LSReportManager.Instance().Report("active_add_energy_show");
         else                      
