@@ -9,7 +9,7 @@ public class ConfigConstant
     /// </summary>
     public string ServerUrl
     {
-        get { return Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "http://localhost:8080"; }
+        get { return Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "http://127.0.0.1:8080"; }
     }
 
     public string UserAgreement

@@ -1,7 +1,8 @@
 // Stand-in for the engine's player: starts the game server stand-in on a free loopback port, points the
 // game at it, loads the main scene and runs its frames in real time, taking the user's taps from
 // standard input:
-//   call <object path> <method> [argument]   a tap: that public method (or button event) of the object
+//   call <object path> <method> [argument]   a tap: that public method (or button event) of the object;
+//                                             a part "name#2" of the path is the second of that name
 //   show <folder> <name>                      GameRoot.Ins.Show(folder, name, PopupCanvas2)
 //   wait <seconds>
 //   dump                                      each active object with its text, sprite and fill amount
@@ -92,7 +93,7 @@ public static class Player
         {
             switch (words.FirstOrDefault())
             {
-                case "call": Call(Lookup(words[1]), words[2], words.Length > 3 ? words[3] : null); break;
+                case "call": Call(Lookup(words[1]), words[2], words.Length > 3 ? string.Join(" ", words.Skip(3)) : null); break;
                 case "show": GameRoot.Ins.Show(words[1], words[2], CanvasType.PopupCanvas2); break;
                 case "wait": return double.Parse(words[1], CultureInfo.InvariantCulture);
                 case "dump": Dump(); break;
@@ -112,7 +113,12 @@ public static class Player
         string[] parts = path.Split('/');
         GameObject at = Engine.Roots.FirstOrDefault(g => g.name == parts[0]);
         foreach (string part in parts.Skip(1))
-            at = at?.transform.Cast<Transform>().FirstOrDefault(t => t.name == part)?.gameObject;
+        {
+            // "name#2" is the second child of that name.
+            string[] named = part.Split('#');
+            int index = named.Length > 1 ? int.Parse(named[1]) : 1;
+            at = at?.transform.Cast<Transform>().Where(t => t.name == named[0]).Skip(index - 1).FirstOrDefault()?.gameObject;
+        }
         return at ?? throw new ArgumentException("no object " + path);
     }
 
@@ -121,15 +127,16 @@ public static class Player
         int count = argument == null ? 0 : 1;
         foreach (Component c in target.GetComponents<Component>())
         {
-            var method = c.GetType().GetMethods().FirstOrDefault(m => m.Name == name && m.GetParameters().Length == count);
+            var method = c.GetType().GetMethods().FirstOrDefault(m => m.Name == name
+                && m.GetParameters().Count(p => !p.IsOptional) <= count && count <= m.GetParameters().Length);
             if (method != null)
             {
-                Type type = count == 0 ? null : method.GetParameters()[0].ParameterType;
-                method.Invoke(c, count == 0 ? null : new[] { type.IsEnum ? Enum.Parse(type, argument) : Convert.ChangeType(argument, type, CultureInfo.InvariantCulture) });
+                method.Invoke(c, method.GetParameters().Select(p => p.Position >= count ? p.DefaultValue
+                    : p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, argument)
+                    : Convert.ChangeType(argument, p.ParameterType, CultureInfo.InvariantCulture)).ToArray());
                 return;
             }
-            var member = c.GetType().GetField(name)?.GetValue(c);
-            if (member is UnityEngine.Events.UnityEvent e)
+            if (c.GetType().GetField(name)?.GetValue(c) is UnityEngine.Events.UnityEvent e)
             {
                 e.Invoke();
                 return;

@@ -20,7 +20,7 @@ namespace UnityEngine
 
         public static IEnumerable<GameObject> Roots => roots.ToList();
 
-        public static IEnumerable<GameObject> Tree(GameObject go) =>
+        internal static IEnumerable<GameObject> Tree(GameObject go) =>
             new[] { go }.Concat(go.transform.children.ToList().SelectMany(c => Tree(c.gameObject)));
 
         internal static IEnumerable<GameObject> All() => Roots.SelectMany(Tree);
