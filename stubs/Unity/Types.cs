@@ -56,13 +56,37 @@ namespace UnityEngine
         public static int Range(int min, int max) => random.Next(min, max);
     }
 
-    // Kept in memory for the run.
+    // Kept between starts, as the engine keeps them: one "key=value" line each in a file in the user's
+    // local application data folder, read at first use and written on each SetInt.
     public static class PlayerPrefs
     {
-        static readonly Dictionary<string, int> ints = new Dictionary<string, int>();
-        public static int GetInt(string key, int defaultValue = 0) => ints.TryGetValue(key, out var v) ? v : defaultValue;
-        public static void SetInt(string key, int value) => ints[key] = value;
-        public static void DeleteAll() => ints.Clear();
+        static readonly string file = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Game", "PlayerPrefs.txt");
+        static Dictionary<string, int> ints;
+
+        static Dictionary<string, int> Ints()
+        {
+            if (ints != null) return ints;
+            ints = new Dictionary<string, int>();
+            if (System.IO.File.Exists(file))
+                foreach (string line in System.IO.File.ReadAllLines(file))
+                {
+                    int at = line.LastIndexOf('=');
+                    if (at > 0 && int.TryParse(line.Substring(at + 1), out int v)) ints[line.Substring(0, at)] = v;
+                }
+            return ints;
+        }
+
+        static void Save()
+        {
+            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(file));
+            var lines = new List<string>();
+            foreach (var pair in ints) lines.Add(pair.Key + "=" + pair.Value);
+            System.IO.File.WriteAllLines(file, lines);
+        }
+
+        public static int GetInt(string key, int defaultValue = 0) { lock (file) return Ints().TryGetValue(key, out var v) ? v : defaultValue; }
+        public static void SetInt(string key, int value) { lock (file) { Ints()[key] = value; Save(); } }
+        public static void DeleteAll() { lock (file) { ints = new Dictionary<string, int>(); if (System.IO.File.Exists(file)) System.IO.File.Delete(file); } }
     }
 
     public class Sprite : Object { }
