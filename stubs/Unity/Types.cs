@@ -84,9 +84,9 @@ namespace UnityEngine
             System.IO.File.WriteAllLines(file, lines);
         }
 
-        public static int GetInt(string key, int defaultValue = 0) { lock (file) return Ints().TryGetValue(key, out var v) ? v : defaultValue; }
-        public static void SetInt(string key, int value) { lock (file) { Ints()[key] = value; Save(); } }
-        public static void DeleteAll() { lock (file) { ints = new Dictionary<string, int>(); if (System.IO.File.Exists(file)) System.IO.File.Delete(file); } }
+        public static int GetInt(string key, int defaultValue = 0) => Ints().TryGetValue(key, out var v) ? v : defaultValue;
+        public static void SetInt(string key, int value) { Ints()[key] = value; Save(); }
+        public static void DeleteAll() { ints = new Dictionary<string, int>(); if (System.IO.File.Exists(file)) System.IO.File.Delete(file); }
     }
 
     public class Sprite : Object { }
