@@ -163,6 +163,8 @@ public class HomeCenter : MonoBehaviour
             });
             return;
         }
+        if (questionModel == null)
+            return;
         bool answer = false;
 
         leftAnswerBtn.enabled = false;

@@ -103,23 +103,27 @@ public class LotteryVc : MonoBehaviour
                 answerModel = model;
 
                 // index is 1-based. A match at dataArray[2] gives 3, so boxes 0..2 are chosen,
-                // ending on the prize. With no matching id, no animation starts.
+                // ending on the prize. With no matching id within the boxes, no animation starts and
+                // the dialog can be closed or drawn again.
                 int index = 0;
                 foreach (var item in dataArray)
                 {
                     index++;
-                    if (item.id == model.id)
+                    if (item.id == model.id && index <= boxList.Count)
                     {
                         ChooseIndex(index);
                         StartCoroutine(Move());
-                        break;
+                        return;
                     }
                 }
+                transform.Find("CloseBtn").gameObject.SetActive(true);
+                isLotterying = false;
             },
             (error) =>
             {
                 Debug.Log("error = " + error);
                 transform.Find("CloseBtn").gameObject.SetActive(true);
+                isLotterying = false;
             }
         );
     }

@@ -72,13 +72,13 @@ public class RepeatCash : MonoBehaviour
 
     void Update(){
 
-        int minute = remainTime / 60;
-        float second = (remainTime % 60);
         timer += Time.deltaTime;
 
         if(timer >= 1f && remainTime > 0){
             timer = 0;
             remainTime--;
+            int minute = remainTime / 60;
+            float second = (remainTime % 60);
             if(minute <= 0 && second <= 0){
                  Destroy(gameObject);
                  return;
@@ -112,7 +112,7 @@ public class RepeatCash : MonoBehaviour
             if(model.list != null && model.list.Count > 0){
                 RedCashLotteryItem item = model.list[0];
                 redCashLotteryItem = item;
-                remainTime = item.remainTime.Value;
+                remainTime = item.remainTime ?? 0;
                 int minute = remainTime / 60;
                 float second = (remainTime % 60);
                 if(item.status == 2){

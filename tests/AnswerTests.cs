@@ -73,6 +73,12 @@ public class AnswerTests : Scene
         Run(0.5f);
         Assert.True(Logged("homeInfo = null"));
         Assert.Equal(0, Received("/api/answer"));
+        Start("questionList", null);
+        Until(() => Text("mainCanvas/HomeBottom/levelText") != null);
+        Home.LeftAction();
+        Run(0.5f);
+        Assert.True(Home.leftAnswerBtn.enabled);
+        Assert.Equal(0, Received("/api/answer"));
     }
 
     [Fact]

@@ -31,6 +31,10 @@ public class EffectTests : Scene
         root.Show("Prefabs/UI/Popup/", "LotteryVc");
         Until(() => Logged("\n1\n"));
         Assert.Null(Text("popupCanvas/LotteryVc/boxList0/descText"));
+        Popup<LotteryVc>().LotteryBegin();
+        Until(() => Shown("popupCanvas/LotteryVc/CloseBtn"));
+        Popup<LotteryVc>().LotteryBegin();
+        Until(() => Received("POST /api/lotteryResult") == 2);
     }
 
     [Fact]

@@ -115,6 +115,16 @@ public class ScreenTests : Scene
         Popup<RepeatCash>().TimeCashAction();
         Until(() => Toast == "提现申请已提交");
         Assert.Equal(1, Received("POST /api/lotteryWd sessionId=s1"));
+        Start("myLottery", "{\"list\": [{\"cashStr\": \"0.30\", \"status\": 2, \"remainTime\": 2}]}");
+        Home.RepeatCashAction();
+        Until(() => Text("popupCanvas/RepeatCash/timeTitle") != "");
+        Run(1.1f);
+        Assert.Equal("可以提现0.30元，<color=#D3425A>00:01</color>后消失", Text("popupCanvas/RepeatCash/timeTitle"));
+        Run(1f);
+        Assert.Null(Popup<RepeatCash>());
+        Start("myLottery", "{\"list\": [{\"cashStr\": \"0.30\", \"status\": 2, \"remainTime\": null}]}");
+        Home.RepeatCashAction();
+        Until(() => Text("popupCanvas/RepeatCash/timeTitle") == "可以提现0.30元，<color=#D3425A>00:00</color>后消失");
     }
 
     [Fact]
