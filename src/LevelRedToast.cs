@@ -129,6 +129,7 @@ public class LevelRedToast : MonoBehaviour
     }
 
     Action<int, int> callback;
+    bool isExiting = false;
     public void CallBack(Action<int, int> callback)
     {
         this.callback = callback;
@@ -140,6 +141,7 @@ public class LevelRedToast : MonoBehaviour
     /// </summary>
     public void PlayBtnAction()
     {
+        if (isExiting) return;
         GameRoot.Ins.redLevelIdx = 0;
         LSReportManager.Instance().Report("pass_withdrawal_pop_double_click");
         if (callback != null)
@@ -151,6 +153,7 @@ public class LevelRedToast : MonoBehaviour
 
     public void GiveupAction()
     {
+        if (isExiting) return;
         GameRoot.Ins.redLevelIdx ++;
         LSReportManager.Instance().Report("pass_withdrawal_pop_single_click");
         if (callback != null)
@@ -162,6 +165,7 @@ public class LevelRedToast : MonoBehaviour
 
     public void ExitAction(int type)
     {
+        isExiting = true;
         // Only a decline with the float bubble visible plays the fly-away. It hides the background
         // at once, then shrinks and moves to the bubble over 1s before hiding.
         if (ExtraCanvas.Ins.FloatBubble.activeInHierarchy && type == 2)

@@ -133,7 +133,7 @@ public class SevenCash : MonoBehaviour
         int day = showTime / 3600 / 24;
         int hour = (showTime / 3600) % 24;
         int m = (showTime / 60) % 60;
-        if(showTime % 60 > 0){
+        if(showTime > 0){
             dayTxt.text = day.ToString();
             hourTxt.text = hour.ToString();
             minuteTxt.text = m.ToString();
