@@ -167,9 +167,9 @@ public class GameRoot : MonoBehaviour
         }
         
     }
-    public void Hide(GameObject name)
+    public void Hide(GameObject window)
     {
-        Destroy(name);
+        Destroy(window);
     }
     //播放正确语音
     public void PlayRightBG()

@@ -20,11 +20,11 @@ public class GodAgainToast : MonoBehaviour
     {
         // Endless pulse: snap to 0.9 instantly, grow to 1.1 over 0.8s, then shrink back over 0.8s.
         // Each cycle lasts 1.6s.
-        var asset = DOTween.Sequence();
-        asset.Append(imgBtn.gameObject.transform.DOScale(new Vector3(0.9f, 0.9f, 0.9f), 0));
-        asset.Append(imgBtn.gameObject.transform.DOScale(new Vector3(1.1f, 1.1f, 1.1f), 0.8f));
-        asset.Append(imgBtn.gameObject.transform.DOScale(new Vector3(0.9f, 0.9f, 0.9f), 0.8f));
-        asset.SetLoops(-1);
+        var seq = DOTween.Sequence();
+        seq.Append(imgBtn.gameObject.transform.DOScale(new Vector3(0.9f, 0.9f, 0.9f), 0));
+        seq.Append(imgBtn.gameObject.transform.DOScale(new Vector3(1.1f, 1.1f, 1.1f), 0.8f));
+        seq.Append(imgBtn.gameObject.transform.DOScale(new Vector3(0.9f, 0.9f, 0.9f), 0.8f));
+        seq.SetLoops(-1);
 
         LSReportManager.Instance().Report("songgod_continue_pop_video");
     }

@@ -14,7 +14,7 @@ public class LevelRedToast : MonoBehaviour
     public Text RateText;
     public Text moneyText;
     public List<Transform> points = new List<Transform>();
-    Sequence quence;
+    Sequence sequence;
     public Text loss;
     /// <summary>
     /// Stays 2 until the arrow finishes its first leg, so an early tap passes 2.
@@ -53,56 +53,56 @@ public class LevelRedToast : MonoBehaviour
         float duringTime = 0.4f;
 
         RateArrow.transform.position = points[0].position;
-        quence = DOTween.Sequence();
+        sequence = DOTween.Sequence();
         Tween tween1 = RateArrow.transform.DOMove(points[1].position, duringTime).SetEase(Ease.Linear).OnComplete(() =>
         {
             SetRate(3);
         });
-        quence.Append(tween1);
+        sequence.Append(tween1);
 
         Tween tween2 = RateArrow.transform.DOMove(points[2].position, duringTime).SetEase(Ease.Linear).OnComplete(() =>
         {
             SetRate(4);
         });
-        quence.Append(tween2);
+        sequence.Append(tween2);
 
         Tween tween3 = RateArrow.transform.DOMove(points[3].position, duringTime).SetEase(Ease.Linear).OnComplete(() =>
         {
             SetRate(5);
         });
-        quence.Append(tween3);
+        sequence.Append(tween3);
 
         Tween tween4 = RateArrow.transform.DOMove(points[4].position, duringTime).SetEase(Ease.Linear).OnComplete(() =>
         {
             SetRate(5);
         });
-        quence.Append(tween4);
+        sequence.Append(tween4);
 
         Tween tween5 = RateArrow.transform.DOMove(points[3].position, duringTime).SetEase(Ease.Linear).OnComplete(() =>
         {
             SetRate(4);
         });
-        quence.Append(tween5);
+        sequence.Append(tween5);
 
         Tween tween6 = RateArrow.transform.DOMove(points[2].position, duringTime).SetEase(Ease.Linear).OnComplete(() =>
         {
             SetRate(3);
         });
-        quence.Append(tween6);
+        sequence.Append(tween6);
 
         Tween tween7 = RateArrow.transform.DOMove(points[1].position, duringTime).SetEase(Ease.Linear).OnComplete(() =>
         {
             SetRate(2);
         });
-        quence.Append(tween7);
+        sequence.Append(tween7);
 
         Tween tween8 = RateArrow.transform.DOMove(points[0].position, duringTime).SetEase(Ease.Linear).OnComplete(() =>
         {
             SetRate(2);
         });
-        quence.Append(tween8);
+        sequence.Append(tween8);
 
-        quence.SetLoops(-1);
+        sequence.SetLoops(-1);
     }
 
     void SetRate(int rate)

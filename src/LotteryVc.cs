@@ -25,7 +25,7 @@ public class LotteryVc : MonoBehaviour
     {
         LSReportManager.Instance().Report("lottery_draw_pop_show");
         // A Button is added at runtime, and it destroys the dialog on click.
-        transform.Find("CloseBtn").gameObject.AddComponent<Button>().onClick.AddListener(DestorySelf);
+        transform.Find("CloseBtn").gameObject.AddComponent<Button>().onClick.AddListener(DestroySelf);
         RequestData();
     }
 
@@ -217,10 +217,10 @@ public class LotteryVc : MonoBehaviour
         Messenger.Broadcast(MessageEventDef.HomeInfo.ToString());
         Messenger.Broadcast(MessageEventDef.UpdateRepeatCash.ToString());
 
-        DestorySelf();
+        DestroySelf();
     }
 
-    private void DestorySelf()
+    private void DestroySelf()
     {
         Destroy(gameObject);
     }

@@ -11,11 +11,11 @@ public class MusicPower : MonoBehaviour
 	void Start ()
     {
         // Same endless 1.6s pulse, 0.9 to 1.1 and back.
-        var asset = DOTween.Sequence();
-        asset.Append(videoBtn.transform.DOScale(new Vector3(0.9f, 0.9f, 0.9f), 0));
-        asset.Append(videoBtn.transform.DOScale(new Vector3(1.1f, 1.1f, 1.1f), 0.8f));
-        asset.Append(videoBtn.transform.DOScale(new Vector3(0.9f, 0.9f, 0.9f), 0.8f));
-        asset.SetLoops(-1);
+        var seq = DOTween.Sequence();
+        seq.Append(videoBtn.transform.DOScale(new Vector3(0.9f, 0.9f, 0.9f), 0));
+        seq.Append(videoBtn.transform.DOScale(new Vector3(1.1f, 1.1f, 1.1f), 0.8f));
+        seq.Append(videoBtn.transform.DOScale(new Vector3(0.9f, 0.9f, 0.9f), 0.8f));
+        seq.SetLoops(-1);
     }
    
     public void ShowType(int type)

@@ -85,10 +85,10 @@ public class SevenCash : MonoBehaviour
         selectDay = res.day;
         for (int i = 0; i < titleContent.childCount; i++)
         {
-            SevenTitleModel sevenTitileModel = dataModel.dayList[i];
+            SevenTitleModel sevenTitleModel = dataModel.dayList[i];
             SevenTitle_Item child = titleContent.GetChild(i).GetComponent<SevenTitle_Item>();
-            child.Init(sevenTitileModel);
-            if(sevenTitileModel.day == res.day){
+            child.Init(sevenTitleModel);
+            if(sevenTitleModel.day == res.day){
                 child.SelectedButton(); 
                 SetsubView(i);
             }
@@ -132,11 +132,11 @@ public class SevenCash : MonoBehaviour
     void ShowTimeAction(){
         int day = showTime / 3600 / 24;
         int hour = (showTime / 3600) % 24;
-        int m = (showTime / 60) % 60;
+        int minute = (showTime / 60) % 60;
         if(showTime > 0){
             dayTxt.text = day.ToString();
             hourTxt.text = hour.ToString();
-            minuteTxt.text = m.ToString();
+            minuteTxt.text = minute.ToString();
         }
     }
 

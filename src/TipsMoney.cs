@@ -46,11 +46,11 @@ public class TipsMoney : MonoBehaviour
 
     IEnumerator ShowMusicAnimation(int idx) {
         yield return new WaitForSeconds (0.1f * idx);
-        GameObject redPrefab = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/Other/Music"), transform);
-        redPrefab.transform.SetAsFirstSibling ();
-        redPrefab.transform.DOMove(musicTrans.position, 1f).OnComplete(()=>{
+        GameObject musicPrefab = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/Other/Music"), transform);
+        musicPrefab.transform.SetAsFirstSibling ();
+        musicPrefab.transform.DOMove(musicTrans.position, 1f).OnComplete(()=>{
 
         });
-        Destroy(redPrefab,0.8f);
+        Destroy(musicPrefab,0.8f);
     }
 }
