@@ -82,7 +82,7 @@ public class GameRoot : MonoBehaviour
     public Transform GetCanvasTrans(CanvasType type)
     {
         // Falls back to the main canvas for any CanvasType not listed below.
-        Transform parent = this.mainCanvas.transform; ;
+        Transform parent = this.mainCanvas.transform;
         switch (type)
         {
             case CanvasType.MainCanvas0:

@@ -35,12 +35,9 @@ public class HomeBottom : MonoBehaviour
         Messenger<LSQuestionModel>.AddListener(MessageEventDef.ScrollMainRloadModel.ToString(), RefreshItemData);
         commentTig.SetActive(false);
         seq = DOTween.Sequence();
-        var a = taskActionText.gameObject.transform.DOScale(new Vector3(0.9f, 0.9f, 0.9f), 0f);
-        seq.Append(a);
-        var b = taskActionText.gameObject.transform.DOScale(new Vector3(1.1f, 1.1f, 1.1f), 0.8f);
-        seq.Append(b);
-        var c = taskActionText.gameObject.transform.DOScale(new Vector3(0.9f, 0.9f, 0.9f), 0.8f);
-        seq.Append(c);
+        seq.Append(taskActionText.gameObject.transform.DOScale(new Vector3(0.9f, 0.9f, 0.9f), 0f));
+        seq.Append(taskActionText.gameObject.transform.DOScale(new Vector3(1.1f, 1.1f, 1.1f), 0.8f));
+        seq.Append(taskActionText.gameObject.transform.DOScale(new Vector3(0.9f, 0.9f, 0.9f), 0.8f));
         seq.SetLoops(-1).SetId("taskActionText");
     }
 

@@ -54,53 +54,45 @@ public class LevelRedToast : MonoBehaviour
 
         RateArrow.transform.position = points[0].position;
         sequence = DOTween.Sequence();
-        Tween tween1 = RateArrow.transform.DOMove(points[1].position, duringTime).SetEase(Ease.Linear).OnComplete(() =>
+        sequence.Append(RateArrow.transform.DOMove(points[1].position, duringTime).SetEase(Ease.Linear).OnComplete(() =>
         {
             SetRate(3);
-        });
-        sequence.Append(tween1);
+        }));
 
-        Tween tween2 = RateArrow.transform.DOMove(points[2].position, duringTime).SetEase(Ease.Linear).OnComplete(() =>
+        sequence.Append(RateArrow.transform.DOMove(points[2].position, duringTime).SetEase(Ease.Linear).OnComplete(() =>
         {
             SetRate(4);
-        });
-        sequence.Append(tween2);
+        }));
 
-        Tween tween3 = RateArrow.transform.DOMove(points[3].position, duringTime).SetEase(Ease.Linear).OnComplete(() =>
+        sequence.Append(RateArrow.transform.DOMove(points[3].position, duringTime).SetEase(Ease.Linear).OnComplete(() =>
         {
             SetRate(5);
-        });
-        sequence.Append(tween3);
+        }));
 
-        Tween tween4 = RateArrow.transform.DOMove(points[4].position, duringTime).SetEase(Ease.Linear).OnComplete(() =>
+        sequence.Append(RateArrow.transform.DOMove(points[4].position, duringTime).SetEase(Ease.Linear).OnComplete(() =>
         {
             SetRate(5);
-        });
-        sequence.Append(tween4);
+        }));
 
-        Tween tween5 = RateArrow.transform.DOMove(points[3].position, duringTime).SetEase(Ease.Linear).OnComplete(() =>
+        sequence.Append(RateArrow.transform.DOMove(points[3].position, duringTime).SetEase(Ease.Linear).OnComplete(() =>
         {
             SetRate(4);
-        });
-        sequence.Append(tween5);
+        }));
 
-        Tween tween6 = RateArrow.transform.DOMove(points[2].position, duringTime).SetEase(Ease.Linear).OnComplete(() =>
+        sequence.Append(RateArrow.transform.DOMove(points[2].position, duringTime).SetEase(Ease.Linear).OnComplete(() =>
         {
             SetRate(3);
-        });
-        sequence.Append(tween6);
+        }));
 
-        Tween tween7 = RateArrow.transform.DOMove(points[1].position, duringTime).SetEase(Ease.Linear).OnComplete(() =>
+        sequence.Append(RateArrow.transform.DOMove(points[1].position, duringTime).SetEase(Ease.Linear).OnComplete(() =>
         {
             SetRate(2);
-        });
-        sequence.Append(tween7);
+        }));
 
-        Tween tween8 = RateArrow.transform.DOMove(points[0].position, duringTime).SetEase(Ease.Linear).OnComplete(() =>
+        sequence.Append(RateArrow.transform.DOMove(points[0].position, duringTime).SetEase(Ease.Linear).OnComplete(() =>
         {
             SetRate(2);
-        });
-        sequence.Append(tween8);
+        }));
 
         sequence.SetLoops(-1);
     }

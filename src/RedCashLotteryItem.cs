@@ -22,7 +22,7 @@ public class RedCashLotteryItem {
     public int status;
 
     //剩余冲刺时间 可能为null
-    public System.Nullable<int> remainTime;
+    public int? remainTime;
 
     //剩余冲刺时间 总时间
     public int totalSecond;

@@ -51,7 +51,7 @@ public class SevenCash : MonoBehaviour
         ShowTimeAction();
         titleItem = Resources.Load<SevenTitle_Item>("Prefabs/UI/Sub/SevenTitle_Item");
         
-        progress.fillAmount = (float)model.currentProcess / (float)model.targetProcess;
+        progress.fillAmount = (float)model.currentProcess / model.targetProcess;
         progressTxt.text = model.currentProcess + "/" + model.targetProcess;
 
         for (int i = 0; i < titleContent.childCount; i++)
