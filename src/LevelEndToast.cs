@@ -14,7 +14,7 @@ public class LevelEndToast : MonoBehaviour
 
     void Start()
     {
-        number.text = "5";
+        number.text = second.ToString();
         StartCoroutine(ShowCloseAction());
 
         LSReportManager.Instance().Report("revive_pop_show");
