@@ -1,6 +1,6 @@
 using Xunit;
 
-// Jobs 3 to 5: answering, the interstitial and the energy refill, with the branches they rest on.
+// Answering, the interstitial and the energy refill, with the branches they rest on.
 public class AnswerTests : Scene
 {
     const string Config = "{\"songConfig\": {\"screenAd\": 2, \"adPop\": 1, \"shareUrl\": \"http://localhost/share\"}}";

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 13 to 16: the lottery, the seven-day tasks, the notices, the badge and the effects.
+// The lottery, the seven-day tasks, the notices, the badge and the effects.
 public class EffectTests : Scene
 {
     [Fact]

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 6 to 12: the daily task, share, group chat, history, money god, withdrawal page and records.
+// The daily task, share, group chat, history, money god, withdrawal page and records.
 public class ScreenTests : Scene
 {
     HomeBottom Bottom => Get<HomeBottom>("mainCanvas/HomeBottom");

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1 and 2, and the joins they rest on: GameManager, NetworkTool and ScrollMain.
+// Start, consent and the home data, and the joins they rest on: GameManager, NetworkTool and ScrollMain.
 public class StartTests : Scene
 {
     [Fact]
